@@ -181,6 +181,81 @@ namespace SimuU
 		{
 			this.Close();
 		}
+		/// <summary>
+		/// Draws NSimu values of U(u, g, N-r), each the product over i = 1..u of independent
+		/// Beta((N-r-i+1)/2, g/2), shows the share at or below Lambda and graphs Bartlett's
+		/// chi-square -(N-r-(u-g+1)/2) ln U against the chi-square density with u*g df.
+		/// </summary>
+		private unsafe void buttonGO_Click(object sender, System.EventArgs e)
+		{
+			int u, g, nr;
+			double lambda;
+			if (!int.TryParse(this.textBoxU.Text, out u) || u < 1)
+			{
+				this.labelMsg.Text = "u must be a whole number of 1 or more";
+				return;
+			}
+			if (!int.TryParse(this.textBoxG.Text, out g) || g < 1)
+			{
+				this.labelMsg.Text = "g must be a whole number of 1 or more";
+				return;
+			}
+			if (!int.TryParse(this.textBoxNr.Text, out nr) || nr < u)
+			{
+				this.labelMsg.Text = "N - r must be a whole number of u or more";
+				return;
+			}
+			if (!double.TryParse(this.textBoxLambda.Text, out lambda) || !(lambda > 0.0 && lambda <= 1.0))
+			{
+				this.labelMsg.Text = "Lambda must be a number in (0, 1]";
+				return;
+			}
+			const int NSimu = 10000;
+			SimuLambda.DispMsg msg = new SimuLambda.DispMsg();
+			msg.Show();
+			msg.InitMe();
+			System.Random rnd = new System.Random();
+			double[] chi = new double[NSimu];
+			int below = 0;
+			for (int n = 0; n < NSimu; n++)
+			{
+				double U = 1.0;
+				for (int i = 1; i <= u; i++)
+				{
+					double x = ChiSquare(rnd, nr - i + 1);
+					U *= x / (x + ChiSquare(rnd, g));
+				}
+				if (U <= lambda)
+				{
+					below++;
+				}
+				chi[n] = -(nr - (u - g + 1) * 0.5) * System.Math.Log(U);
+			}
+			msg.Close();
+			this.labelMsg.Text = string.Format("P(U <= Lambda) = {0:F3}", (double)below / NSimu);
+			DrawGraph graph = new DrawGraph();
+			graph.ParentForm = this;
+			fixed (double* p = chi)
+			{
+				graph.SetValues(NSimu, p, u * g);
+				graph.InitMe();
+			}
+			graph.Show();
+		}
+		/// <summary>
+		/// A chi-square draw with df degrees of freedom: the sum of df squared standard normals,
+		/// each made by Box-Muller.
+		/// </summary>
+		private static double ChiSquare(System.Random rnd, int df)
+		{
+			double sum = 0.0;
+			for (int k = 0; k < df; k++)
+			{
+				double z = System.Math.Sqrt(-2.0 * System.Math.Log(1.0 - rnd.NextDouble())) * System.Math.Cos(2.0 * System.Math.PI * rnd.NextDouble());
+				sum += z * z;
+			}
+			return sum;
+		}
         [HandleProcessCorruptedStateExceptions]
         protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
         {
