@@ -152,6 +152,62 @@ namespace SimuU
 			this.chi_df = vdf;
 		}
 		/// <summary>
+		/// Draws into a new bitmap under the buttons: the axes, the histogram of the NSimu values
+		/// as a density in ncat bins over 0..max_x, and the chi-square density with chi_df df.
+		/// Lambda is read here, so the caller keeps its buffer valid until this returns.
+		/// </summary>
+		public unsafe void InitMe()
+		{
+			this.pictureBox1.Location = new System.Drawing.Point(0, 26);
+			this.pictureBox1.Size = new System.Drawing.Size(this.ClientSize.Width, this.ClientSize.Height - 26);
+			Bitmap bitmap = new Bitmap(this.pictureBox1.Width, this.pictureBox1.Height);
+			this.pictureBox1.Image = bitmap;
+			this.PlotLeft = 20;
+			this.PlotRight = bitmap.Width - 20;
+			this.PlotTop = 20;
+			this.PlotBottom = 220;
+			this.ncat = 30;
+			this.max_x = this.chi_df + 4.0 * System.Math.Sqrt(2.0 * this.chi_df);
+			double width = this.max_x / this.ncat;
+			double[] bar = new double[this.ncat];
+			this.max_chi2 = 0.0;
+			for (int n = 0; n < this.NSimu; n++)
+			{
+				int k = (int)(this.Lambda[n] / width);
+				if (0 <= k && k < this.ncat)
+				{
+					bar[k] += 1.0 / (this.NSimu * width);
+					this.max_chi2 = System.Math.Max(this.max_chi2, bar[k]);
+				}
+			}
+			double[] density = new double[this.PlotRight - this.PlotLeft];
+			for (int i = 0; i < density.Length; i++)
+			{
+				density[i] = this.chi2Distri(this.max_x * (i + 1) / density.Length, this.chi_df);
+				this.max_chi2 = System.Math.Max(this.max_chi2, density[i]);
+			}
+			using (Graphics graphics = Graphics.FromImage(bitmap))
+			{
+				graphics.Clear(Color.White);
+				for (int k = 0; k < this.ncat; k++)
+				{
+					int left = this.xpos((double)k / this.ncat);
+					int top = this.ypos(bar[k] / this.max_chi2);
+					Rectangle rect = new Rectangle(left, top, this.xpos((double)(k + 1) / this.ncat) - left, this.ypos(0.0) - top);
+					graphics.FillRectangle(Brushes.LightBlue, rect);
+					graphics.DrawRectangle(Pens.SteelBlue, rect);
+				}
+				Point[] curve = new Point[density.Length];
+				for (int i = 0; i < density.Length; i++)
+				{
+					curve[i] = new Point(this.xpos((double)(i + 1) / density.Length), this.ypos(density[i] / this.max_chi2));
+				}
+				graphics.DrawLines(Pens.Red, curve);
+				graphics.DrawLine(Pens.Black, this.xpos(0.0), this.ypos(0.0), this.xpos(1.0), this.ypos(0.0));
+				graphics.DrawLine(Pens.Black, this.xpos(0.0), this.ypos(0.0), this.xpos(0.0), this.ypos(1.0));
+			}
+		}
+		/// <summary>
 		/// Maps x in 0..1 onto PlotLeft..PlotRight.
 		/// </summary>
 		public int xpos(double x)
@@ -166,7 +222,7 @@ namespace SimuU
 		public int ypos(double y)
 		{
 			int num = this.PlotTop;
-			return (int)(num - (num - this.PlotBottom) * y);
+			return (int)(this.PlotBottom - (this.PlotBottom - num) * y);
 		}
 		private void buttonClose_Click(object sender, System.EventArgs e)
 		{
@@ -181,7 +237,7 @@ namespace SimuU
 			if (this.saveFileDialog1.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
 			{
 				// pictureBox1.Image must have been set before saving.
-				this.pictureBox1.Image.Save(this.saveFileDialog1.FileName);
+				this.pictureBox1.Image.Save(this.saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
 				MessageBox.Show(this.saveFileDialog1.FileName + " was saved.");
 				this.buttonClose.Focus();
 			}
