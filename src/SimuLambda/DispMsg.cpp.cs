@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using System.Runtime.ExceptionServices;
-using System.Runtime.InteropServices;
 
 namespace SimuLambda
 {
@@ -67,10 +65,9 @@ namespace SimuLambda
 		{
 			this.Update();
 		}
-        [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

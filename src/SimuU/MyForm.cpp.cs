@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using System.Runtime.ExceptionServices;
-using System.Runtime.InteropServices;
 
 namespace SimuU
 {
@@ -256,10 +254,9 @@ namespace SimuU
 			}
 			return sum;
 		}
-        [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
