@@ -95,51 +95,48 @@ namespace SimuU
 		/// </summary>
 		private double Gd2(int d)
 		{
-			double num;
-			int num2;
+			double gamma;
 			if (d % 2 == 0)
 			{
-				num = 1.0;
-				int num3 = d / 2 - 1;
-				if (num3 > 1)
+				gamma = 1.0;
+				int k = d / 2 - 1;
+				if (k > 1)
 				{
-					num2 = num3;
 					do
 					{
-						num = (double)num2 * num;
-						num2--;
+						gamma = k * gamma;
+						k--;
 					}
-					while (num2 > 1);
+					while (k > 1);
 				}
 			}
 			else
 			{
-				num = System.Math.Sqrt(3.1415926535897931);
-				double num4 = (double)d * 0.5;
-				if (num4 > 0.6)
+				gamma = System.Math.Sqrt(System.Math.PI);
+				double half = d * 0.5;
+				if (half > 0.6)
 				{
-					double num5 = num4 - 1.0;
-					if (num5 > 0.45)
+					double factor = half - 1.0;
+					if (factor > 0.45)
 					{
 						do
 						{
-							num = num5 * num;
-							num5 -= 1.0;
+							gamma = factor * gamma;
+							factor -= 1.0;
 						}
-						while (num5 > 0.45);
+						while (factor > 0.45);
 					}
 				}
 			}
-			return num;
+			return gamma;
 		}
 		/// <summary>
 		/// Chi-square density with df degrees of freedom; df=2 and x=2 give e^-1/2, about 0.184.
 		/// </summary>
 		private double chi2Distri(double x, int df)
 		{
-			double num = (double)df * 0.5;
-			double num2 = System.Math.Pow(x, num - 1.0) * System.Math.Exp(x * -0.5);
-			return num2 / (this.Gd2(df) * System.Math.Pow(2.0, num));
+			double half = df * 0.5;
+			return System.Math.Pow(x, half - 1.0) * System.Math.Exp(x * -0.5) / (this.Gd2(df) * System.Math.Pow(2.0, half));
 		}
 		public unsafe void SetValues(int vNSimu, double* vLambda, int vdf)
 		{
