@@ -36,10 +36,9 @@ namespace SimuU
 		}
         private void DisposeComponents()
         {
-            System.ComponentModel.Container a = components;
-            if (a != null)
+            if (this.components != null)
             {
-                a.Dispose();
+                this.components.Dispose();
             }
         }
 		private void InitializeComponent()
@@ -207,8 +206,7 @@ namespace SimuU
 		/// </summary>
 		public int xpos(double x)
 		{
-			int num = this.PlotLeft;
-			return (int)((this.PlotRight - num) * x + num);
+			return (int)((this.PlotRight - this.PlotLeft) * x + this.PlotLeft);
 		}
 		/// <summary>
 		/// Maps y=0 to PlotBottom and y=1 to PlotTop; with top 20, bottom 220 and y=0.5 the result
@@ -216,8 +214,7 @@ namespace SimuU
 		/// </summary>
 		public int ypos(double y)
 		{
-			int num = this.PlotTop;
-			return (int)(this.PlotBottom - (this.PlotBottom - num) * y);
+			return (int)(this.PlotBottom - (this.PlotBottom - this.PlotTop) * y);
 		}
 		private void buttonClose_Click(object sender, System.EventArgs e)
 		{
